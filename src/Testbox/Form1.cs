@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace Testbox
+{
+	public partial class Form1 : Form
+	{
+		/// <summary>
+		/// Disposes the designer container, which releases every component registered in it.
+		/// </summary>
+		private void ReleaseComponents()
+		{
+			// Null when the designer added no components.
+			if (components != null)
+			{
+				components.Dispose();
+			}
+		}
+	}
+}
