@@ -832,6 +832,7 @@ internal partial class Module1
 
 	internal static unsafe void Md5UpdateFromFileStream(MD5* md5, std.gf* stream)
 	{
+		Module1.dkh(md5, (std.ax*)stream);
 	}
 
 	internal static unsafe MD5* Md5Construct(MD5* md5, _iobuf* @file)
@@ -990,7 +991,7 @@ internal partial class Module1
 
 	internal static unsafe std.bb* GetStreamBuf(std.ba* ios)
 	{
-		return *(std.bb**)((int)ios + 40);
+		return (std.bb*)(*(int*)((int)ios + 40));
 	}
 
 	internal static unsafe std.bb* FileBufSetBuffer(std.gg* fileBuf, sbyte* _Buffer, int _Count)
@@ -1148,7 +1149,7 @@ internal partial class Module1
 
 	internal static unsafe std.az* GetTiedStream(std.ba* ios)
 	{
-		return *(std.az**)((int)ios + 44);
+		return (std.az*)(*(int*)((int)ios + 44));
 	}
 
 	internal static unsafe void StreamBufLock(std.bb* streamBuf)

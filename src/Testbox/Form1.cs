@@ -4,6 +4,11 @@ namespace Testbox
 {
 	public partial class Form1 : Form
 	{
+		public Form1()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Disposes the designer container, which releases every component registered in it.
 		/// </summary>
