@@ -62,7 +62,7 @@ internal partial class Module1
 					return (void*)((long)mapping + 16);
 				}
 				Module1.munmap(mapping, new UIntPtr(length));
-				Module1.nextMapping = 0x10000000L + attempt * 0x400000L;
+				Module1.nextMapping = 0x10000000L + (attempt + 1) * 0x400000L;
 			}
 		}
 		throw new OutOfMemoryException();
