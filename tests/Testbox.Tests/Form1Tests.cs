@@ -19,4 +19,12 @@ public class Form1Tests
 		Assert.True(form.IsDisposed);
 		Assert.True(disposed);
 	}
+
+	[Fact]
+	public void ModuleInitializersRunInFileOrder()
+	{
+		// InitInfinityCopy reads what InitInfinity wrote before it.
+		Assert.Equal(double.PositiveInfinity, Module1.bzt);
+		Assert.Equal(vc_attributes.AccessType.ReadWrite, Module1.bzw);
+	}
 }
