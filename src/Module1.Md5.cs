@@ -136,7 +136,7 @@ internal partial class Module1
 		std.ba* ios = (std.ba*)((int)stream + 88);
 		if (Module1.IsGood((std.ios_base*)ios))
 		{
-			Module1.dkh(md5, (_iobuf*)(*(int*)((int)Module1.GetStreamBuf(ios) + 76)));
+			Module1.dkh(md5, Module1.StreamFile(ios));
 			Module1.SetStateBits(ios, 3, false);
 		}
 	}
