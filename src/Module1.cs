@@ -27,6 +27,7 @@ internal partial class Module1
 		IntPtr hglobal = Marshal.StringToHGlobalAnsi(text);
 		// The decoded text is also handed to cox along with the string object at offset 252.
 		Module1.cox((std.av*)((int)beacon + 252), (sbyte*)hglobal.ToPointer());
+		Marshal.FreeHGlobal(hglobal);
 		return text;
 	}
 
@@ -463,7 +464,7 @@ internal partial class Module1
 		{
 			*(sbyte*)((int)lcd + *position) = 94;
 			*position = *position + 1;
-			if (*position > 32)
+			if (*position >= 32)
 			{
 				*position = 0;
 			}
@@ -472,7 +473,7 @@ internal partial class Module1
 		{
 			*(sbyte*)((int)lcd + *position) = 62;
 			*position = *position + 1;
-			if (*position > 32)
+			if (*position >= 32)
 			{
 				*position = 0;
 			}
@@ -481,7 +482,7 @@ internal partial class Module1
 		{
 			*(sbyte*)((int)lcd + *position) = 125;
 			*position = *position + 1;
-			if (*position > 32)
+			if (*position >= 32)
 			{
 				*position = 0;
 			}
@@ -490,6 +491,10 @@ internal partial class Module1
 		{
 			*(sbyte*)((int)lcd + *position) = 92;
 			*position = *position + 1;
+			if (*position >= 32)
+			{
+				*position = 0;
+			}
 		}
 		else if (input == 10 || input == 13)
 		{
@@ -499,7 +504,7 @@ internal partial class Module1
 		{
 			*(sbyte*)((int)lcd + *position) = (sbyte)input;
 			*position = *position + 1;
-			if (*position > 32)
+			if (*position >= 32)
 			{
 				*position = 0;
 			}

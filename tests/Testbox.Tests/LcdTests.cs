@@ -38,13 +38,18 @@ public unsafe class LcdTests
 
 		Module1.LcdInput(lcd, 128);
 		Assert.Equal(new string(' ', 32), Row(lcd, 0) + Row(lcd, 1));
-		// Text running past the last cell sends the cursor back to cell 0.
+		// Text or code 0 running past the last cell sends the cursor back to cell 0.
 		Module1.LcdInput(lcd, 131);
 		Module1.LcdInput(lcd, 30);
 		Type(lcd, "ABCD");
-		Assert.Equal("D               ", Row(lcd, 0));
+		Assert.Equal("CD              ", Row(lcd, 0));
 		Assert.Equal("              AB", Row(lcd, 1));
-		Assert.Equal(1, *(int*)((int)lcd + 40));
+		Module1.LcdInput(lcd, 131);
+		Module1.LcdInput(lcd, 31);
+		Type(lcd, "\0\0\0");
+		Assert.Equal("\\\\              ", Row(lcd, 0));
+		Assert.Equal("              A\\", Row(lcd, 1));
+		Assert.Equal(2, *(int*)((int)lcd + 40));
 		Module1.LcdModuleDestroy(lcd);
 	}
 }
