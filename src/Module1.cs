@@ -13,10 +13,10 @@ internal partial class Module1
 			int index = 2;
 			// Ten bits are built from the low two bits of digit 2, then four bits each from digits
 			// 3 and 4. Digits 10, 3, 6 give (2 << 8) + (3 << 4) + 6 = 566.
-			int value = ((int)(*(sbyte*)((int)beacon + 280 + index))) & 3;
+			int value = *(sbyte*)((int)beacon + 280 + index) & 3;
 			for (index++; index < 5; index++)
 			{
-				value = (value << 4) + (int)(*(sbyte*)((int)beacon + 280 + index));
+				value = (value << 4) + *(sbyte*)((int)beacon + 280 + index);
 			}
 			text = Convert.ToString(value);
 		}
@@ -39,7 +39,7 @@ internal partial class Module1
 			int index = 2;
 			// Bit 3 of digit 2 selects the long layout, which shifts the frequency fields by eight
 			// digits. The choice is recorded at offset 380 for GetHexId.
-			if (((int)(*(sbyte*)((int)beacon + 280 + index)) & 8) == 8)
+			if ((*(sbyte*)((int)beacon + 280 + index) & 8) == 8)
 			{
 				text = "Long format";
 				*(int*)((int)beacon + 380) = 1;
@@ -84,7 +84,7 @@ internal partial class Module1
 			for (int index = 0; index < length; index++)
 			{
 				sbyte digit = *(sbyte*)((int)beacon + 280 + index);
-				if (((int)digit > 9))
+				if (digit > 9)
 				{
 					// Each byte holds one digit value from 0 to 15. Adding 55 maps 10 to 'A' and
 					// 15 to 'F', and adding 48 maps 0 to '0'.
@@ -129,7 +129,7 @@ internal partial class Module1
 			int start = 24;
 			// The format bit is read directly here rather than from offset 380, so this does not
 			// depend on GetMessageFormat having run.
-			if ((((int)(*(sbyte*)((int)beacon + 280 + index))) & 8) == 8)
+			if ((*(sbyte*)((int)beacon + 280 + index) & 8) == 8)
 			{
 				start = 32;
 			}
@@ -137,7 +137,7 @@ internal partial class Module1
 			{
 				// Eight decimal digits are read, most significant first: 4,0,6,0,2,8,0,0 give
 				// 40602800.
-				value = value * 10 + (int)(*(sbyte*)((int)beacon + 280 + index));
+				value = value * 10 + *(sbyte*)((int)beacon + 280 + index);
 			}
 		}
 		else
@@ -155,13 +155,13 @@ internal partial class Module1
 		{
 			int index = 2;
 			int start = 24;
-			if ((((int)(*(sbyte*)((int)beacon + 280 + index))) & 8) == 8)
+			if ((*(sbyte*)((int)beacon + 280 + index) & 8) == 8)
 			{
 				start = 32;
 			}
 			for (index = start; index < start + 8; index++)
 			{
-				value = value * 10 + (int)(*(sbyte*)((int)beacon + 280 + index));
+				value = value * 10 + *(sbyte*)((int)beacon + 280 + index);
 			}
 		}
 		else
@@ -205,7 +205,7 @@ internal partial class Module1
 			int index = 2;
 			// Starts one digit later than GetFrequency and takes seven digits.
 			int start = 25;
-			if ((((int)(*(sbyte*)((int)beacon + 280 + index))) & 8) == 8)
+			if ((*(sbyte*)((int)beacon + 280 + index) & 8) == 8)
 			{
 				start = 33;
 			}
@@ -238,7 +238,7 @@ internal partial class Module1
 	{
 		int index = 2;
 		int start = 32;
-		if ((((int)(*(sbyte*)((int)beacon + 280 + index))) & 8) == 8)
+		if ((*(sbyte*)((int)beacon + 280 + index) & 8) == 8)
 		{
 			start = 40;
 		}
@@ -248,7 +248,7 @@ internal partial class Module1
 			// Four decimal digits, then integer division: 1,6,0,0 gives 1600 / 16 = 100.
 			for (index = start; index < start + 4; index++)
 			{
-				value = value * 10 + (int)(*(sbyte*)((int)beacon + 280 + index));
+				value = value * 10 + *(sbyte*)((int)beacon + 280 + index);
 			}
 		}
 		else
@@ -292,10 +292,10 @@ internal partial class Module1
 		{
 			compareCount = _Count;
 		}
-		uint difference = (uint)Module1.dgm(Module1.cif(str) + (int)_Off, _Ptr, compareCount);
-		if (difference != 0u)
+		int difference = Module1.dgm(Module1.cif(str) + (int)_Off, _Ptr, compareCount);
+		if (difference != 0)
 		{
-			result = (int)difference;
+			result = difference;
 		}
 		else
 		{
@@ -388,7 +388,7 @@ internal partial class Module1
 
 	internal static unsafe sbyte* FindChar(sbyte* _First, uint _Count, sbyte* _Ch)
 	{
-		sbyte* result = (sbyte*)((void*)Module1.memchr(_First, (int)(*_Ch), _Count));
+		sbyte* result = (sbyte*)Module1.memchr(_First, *_Ch, _Count);
 		return result;
 	}
 
@@ -801,7 +801,7 @@ internal partial class Module1
 	internal static unsafe bool WriteByte(sbyte _Byte, _iobuf* _File)
 	{
 		int written;
-		if (Module1.fputc((int)_Byte, _File) != -1)
+		if (Module1.fputc(_Byte, _File) != -1)
 		{
 			written = 1;
 		}
@@ -962,26 +962,26 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Md5FF(uint* a, uint b, uint c, uint d, uint x, uint s, uint ac)
 	{
-		*(int*)a = (int)(*(int*)a + Module1.Md5F(b, c, d) + x + ac);
-		*(int*)a = (int)(Module1.RotateLeft((uint)(*(int*)a), s) + b);
+		*a += Module1.Md5F(b, c, d) + x + ac;
+		*a = Module1.RotateLeft(*a, s) + b;
 	}
 
 	internal static unsafe void Md5GG(uint* a, uint b, uint c, uint d, uint x, uint s, uint ac)
 	{
-		*(int*)a = (int)(*(int*)a + Module1.Md5G(b, c, d) + x + ac);
-		*(int*)a = (int)(Module1.RotateLeft((uint)(*(int*)a), s) + b);
+		*a += Module1.Md5G(b, c, d) + x + ac;
+		*a = Module1.RotateLeft(*a, s) + b;
 	}
 
 	internal static unsafe void Md5HH(uint* a, uint b, uint c, uint d, uint x, uint s, uint ac)
 	{
-		*(int*)a = (int)(*(int*)a + Module1.Md5H(b, c, d) + x + ac);
-		*(int*)a = (int)(Module1.RotateLeft((uint)(*(int*)a), s) + b);
+		*a += Module1.Md5H(b, c, d) + x + ac;
+		*a = Module1.RotateLeft(*a, s) + b;
 	}
 
 	internal static unsafe void Md5II(uint* a, uint b, uint c, uint d, uint x, uint s, uint ac)
 	{
-		*(int*)a = (int)(*(int*)a + Module1.Md5I(b, c, d) + x + ac);
-		*(int*)a = (int)(Module1.RotateLeft((uint)(*(int*)a), s) + b);
+		*a += Module1.Md5I(b, c, d) + x + ac;
+		*a = Module1.RotateLeft(*a, s) + b;
 	}
 
 	internal static unsafe void SetStateBits(std.ba* ios, int _State, [MarshalAs(UnmanagedType.U1)] bool _Reraise)
@@ -1148,7 +1148,7 @@ internal partial class Module1
 	internal static unsafe int FposToInt(std.bd* pos)
 	{
 		// Adds the field at offset 0 to the position, truncating the 64-bit position to int.
-		int value = (*(int*)pos + (int)(*(long*)((int)pos + 8)));
+		int value = *(int*)pos + (int)(*(long*)((int)pos + 8));
 		return value;
 	}
 
@@ -1296,7 +1296,7 @@ internal partial class Module1
 
 	internal unsafe static tm* LocalTime(long* _Time)
 	{
-		tm* result = (tm*)((void*)Module1._localtime64(_Time));
+		tm* result = Module1._localtime64(_Time);
 		return result;
 	}
 
