@@ -265,8 +265,7 @@ internal partial class Module1
 
 	internal static unsafe int CompareString(std.av* str, sbyte* _Ptr)
 	{
-		int result = Module1.CompareString(str, 0u, *(uint*)((int)str + 20), _Ptr, Module1.cdn(_Ptr));
-		return result;
+		return Module1.CompareString(str, 0u, *(uint*)((int)str + 20), _Ptr, Module1.cdn(_Ptr));
 	}
 
 	internal static unsafe int CompareString(std.av* str, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
@@ -282,7 +281,6 @@ internal partial class Module1
 			_N0 = *(uint*)((int)str + 20) - _Off;
 		}
 		int result;
-		int lengthOrder;
 		uint compareCount;
 		if (_N0 < _Count)
 		{
@@ -302,22 +300,16 @@ internal partial class Module1
 			// Equal prefixes are ordered by length, so "AB" against "ABC" gives -1.
 			if (_N0 < _Count)
 			{
-				lengthOrder = -1;
+				result = -1;
+			}
+			else if (_N0 == _Count)
+			{
+				result = 0;
 			}
 			else
 			{
-				int order;
-				if (_N0 == _Count)
-				{
-					order = 0;
-				}
-				else
-				{
-					order = 1;
-				}
-				lengthOrder = order;
+				result = 1;
 			}
-			result = lengthOrder;
 		}
 		return result;
 	}
@@ -332,23 +324,13 @@ internal partial class Module1
 				Module1._invalid_parameter_noinfo();
 			}
 		}
-		int difference = *(int*)((int)left + 4) - *(int*)((int)_Right + 4);
-		return difference;
+		return *(int*)((int)left + 4) - *(int*)((int)_Right + 4);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool StringEquals(std.av* _Left, sbyte* _Right)
 	{
-		int equal;
-		if (Module1.CompareString(_Left, _Right) == 0)
-		{
-			equal = 1;
-		}
-		else
-		{
-			equal = 0;
-		}
-		return equal != 0;
+		return Module1.CompareString(_Left, _Right) == 0;
 	}
 
 	internal static void InitYes1()
@@ -388,8 +370,7 @@ internal partial class Module1
 
 	internal static unsafe sbyte* FindChar(sbyte* _First, uint _Count, sbyte* _Ch)
 	{
-		sbyte* result = (sbyte*)Module1.memchr(_First, *_Ch, _Count);
-		return result;
+		return (sbyte*)Module1.memchr(_First, *_Ch, _Count);
 	}
 
 	internal static void InitConstant1()
@@ -517,8 +498,7 @@ internal partial class Module1
 		{
 			Module1._invalid_parameter_noinfo();
 		}
-		sbyte* result = Module1.cif(str) + (int)_Off;
-		return result;
+		return Module1.cif(str) + (int)_Off;
 	}
 
 	internal static unsafe std.ga* AutoPtrInit(std.ga* holder, sbyte* _Ptr)
@@ -606,8 +586,7 @@ internal partial class Module1
 		}
 		// The subtraction happens before the shift, so a byte distance of 10 gives 5 two-byte
 		// elements.
-		int difference = *(int*)((int)left + 4) - *(int*)((int)_Right + 4) >> 1;
-		return difference;
+		return *(int*)((int)left + 4) - *(int*)((int)_Right + 4) >> 1;
 	}
 
 	internal static void InitYes2()
@@ -718,18 +697,13 @@ internal partial class Module1
 		{
 			result = *_Meta;
 		}
+		else if (Module1.cdt() == 0)
+		{
+			result = 1;
+		}
 		else
 		{
-			int fallback;
-			if (Module1.cdt() == 0)
-			{
-				fallback = 1;
-			}
-			else
-			{
-				fallback = 0;
-			}
-			result = fallback;
+			result = 0;
 		}
 		return result;
 	}
@@ -742,33 +716,15 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IsGood(std.ios_base* ios)
 	{
-		int good;
-		if (Module1.GetIoState(ios) == 0)
-		{
-			good = 1;
-		}
-		else
-		{
-			good = 0;
-		}
-		return good != 0;
+		return Module1.GetIoState(ios) == 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IsFailed(std.ios_base* ios)
 	{
-		int failed;
 		// Tests bits 2 and 4 only. Bit 1, which IsEof tests, is left out so that reaching the end
 		// alone is not a failure.
-		if ((Module1.GetIoState(ios) & 6) != 0)
-		{
-			failed = 1;
-		}
-		else
-		{
-			failed = 0;
-		}
-		return failed != 0;
+		return (Module1.GetIoState(ios) & 6) != 0;
 	}
 
 	internal static unsafe std.az* WriteEndLine(std.az* _Ostr)
@@ -800,33 +756,15 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool WriteByte(sbyte _Byte, _iobuf* _File)
 	{
-		int written;
-		if (Module1.fputc(_Byte, _File) != -1)
-		{
-			written = 1;
-		}
-		else
-		{
-			written = 0;
-		}
-		return written != 0;
+		return Module1.fputc(_Byte, _File) != -1;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool UnreadByte(sbyte* _Byte, _iobuf* _File)
 	{
-		int unread;
 		// Casting to byte first keeps a 0xFF value from being passed as -1, which ungetc would
 		// reject.
-		if (Module1.ungetc((byte)(*_Byte), _File) != -1)
-		{
-			unread = 1;
-		}
-		else
-		{
-			unread = 0;
-		}
-		return unread != 0;
+		return Module1.ungetc((byte)(*_Byte), _File) != -1;
 	}
 
 	internal static unsafe MD5* Md5Construct(MD5* md5)
@@ -928,32 +866,27 @@ internal partial class Module1
 	internal static uint RotateLeft(uint x, uint n)
 	{
 		// C# masks shift counts to five bits, so an n of 0 returns x unchanged.
-		uint result = x << (int)n | x >> 32 - (int)n;
-		return result;
+		return x << (int)n | x >> 32 - (int)n;
 	}
 
 	internal static uint Md5F(uint x, uint y, uint z)
 	{
-		uint result = (x & y) | (~x & z);
-		return result;
+		return (x & y) | (~x & z);
 	}
 
 	internal static uint Md5G(uint x, uint y, uint z)
 	{
-		uint result = (x & z) | (y & ~z);
-		return result;
+		return (x & z) | (y & ~z);
 	}
 
 	internal static uint Md5H(uint x, uint y, uint z)
 	{
-		uint result = x ^ y ^ z;
-		return result;
+		return x ^ y ^ z;
 	}
 
 	internal static uint Md5I(uint x, uint y, uint z)
 	{
-		uint result = y ^ (x | ~z);
-		return result;
+		return y ^ (x | ~z);
 	}
 
 	/// <summary>
@@ -1148,8 +1081,7 @@ internal partial class Module1
 	internal static unsafe int FposToInt(std.bd* pos)
 	{
 		// Adds the field at offset 0 to the position, truncating the 64-bit position to int.
-		int value = *(int*)pos + (int)(*(long*)((int)pos + 8));
-		return value;
+		return *(int*)pos + (int)(*(long*)((int)pos + 8));
 	}
 
 	internal static unsafe std.az* GetTiedStream(std.ba* ios)
@@ -1230,14 +1162,12 @@ internal partial class Module1
 
 	internal unsafe static int CreateDirectory(char* lpPathName, _SECURITY_ATTRIBUTES* lpSecurityAttributes)
 	{
-		int result = Module1.CreateDirectoryW(lpPathName, lpSecurityAttributes);
-		return result;
+		return Module1.CreateDirectoryW(lpPathName, lpSecurityAttributes);
 	}
 
 	internal unsafe static int DeleteFile(char* lpFileName)
 	{
-		int result = Module1.DeleteFileW(lpFileName);
-		return result;
+		return Module1.DeleteFileW(lpFileName);
 	}
 
 	internal unsafe static std._Mutex* MutexConstruct(std._Mutex* mutex)
@@ -1296,14 +1226,12 @@ internal partial class Module1
 
 	internal unsafe static tm* LocalTime(long* _Time)
 	{
-		tm* result = Module1._localtime64(_Time);
-		return result;
+		return Module1._localtime64(_Time);
 	}
 
 	internal unsafe static long GetTime(long* _Time)
 	{
-		long result = Module1._time64(_Time);
-		return result;
+		return Module1._time64(_Time);
 	}
 
 	internal static void InitInfinity()
@@ -1314,8 +1242,7 @@ internal partial class Module1
 	internal static float sqrtf(float _X)
 	{
 		// Computed in double and then narrowed to float.
-		float result = (float)Module1.sqrt((double)_X);
-		return result;
+		return (float)Module1.sqrt((double)_X);
 	}
 
 	internal static void InitInfinityCopy()
@@ -1325,8 +1252,7 @@ internal partial class Module1
 
 	internal static float sqrt(float _X)
 	{
-		float result = Module1.sqrtf(_X);
-		return result;
+		return Module1.sqrtf(_X);
 	}
 
 	internal static void InitConstant3()
